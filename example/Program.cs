@@ -42,7 +42,6 @@ public static class Program
 
     static void Run(string[] words)
     {
-        Settings settings = Object.FindObjectOfType<Settings>();
         switch (words[0])
         {
             case "click":
@@ -62,14 +61,23 @@ public static class Program
                 }
                 break;
             case "volume":
-                // Drags the slider: its value-changed event calls Settings.setMusicVolume
-                settings.volumeSlider.value = Math.Clamp(Number(words[1]), 0f, 1f);
-                settings.setMusicVolume();
-                Frames(Engine.frame);
-                break;
             case "toggle":
-                settings.sfxToggle.isOn = !settings.sfxToggle.isOn;
-                settings.setSFXValue();
+                Settings settings = Object.FindObjectOfType<Settings>();
+                if (settings == null)
+                {
+                    Console.WriteLine("The settings are not shown");
+                }
+                else if (words[0] == "volume")
+                {
+                    // Drags the slider: its value-changed event calls Settings.setMusicVolume
+                    settings.volumeSlider.value = Math.Clamp(Number(words[1]), 0f, 1f);
+                    settings.setMusicVolume();
+                }
+                else
+                {
+                    settings.sfxToggle.isOn = !settings.sfxToggle.isOn;
+                    settings.setSFXValue();
+                }
                 Frames(Engine.frame);
                 break;
             case "hold":

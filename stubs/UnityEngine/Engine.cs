@@ -24,7 +24,7 @@ namespace UnityEngine
         // Registers the build list, a builder for each build index in order, and opens scene 0
         public static void Start(List<Action> builders)
         {
-            objects.ToArray().ToList().ForEach(Object.Destroy);
+            objects.ToList().ForEach(Object.Destroy);
             invokes.Clear();
             Input.held.Clear();
             Time.timeScale = 1f;
