@@ -12,11 +12,11 @@ using Object = UnityEngine.Object;
 
 // Each test drives the example with the player's commands and reads its screen, from a fresh
 // PlayerPrefs file
-public class JobTests : IDisposable
+public class GameTests : IDisposable
 {
     readonly string prefs = Path.GetTempFileName();
 
-    public JobTests()
+    public GameTests()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
     }
